@@ -77,7 +77,16 @@ namespace WindowsFormsApplication1
 
                 // The runas verb asks Windows to start the copy with administrator rights.
                 startInfo.Verb = "runas";   //indicates to elevate privileges
-                Process.Start(startInfo);
+                try
+                {
+                    Process.Start(startInfo);
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    // The prompt was declined or the start failed: no elevated copy will delete the marker.
+                    try { System.IO.File.Delete("c:\\scantransferhost\\www\\server\\noadmin.dat"); }
+                    catch { }
+                }
                 Application.Exit();
                 return;
             }
